@@ -181,8 +181,8 @@ public class PlayerScript : MonoBehaviour
                             jumpFingerID = Input.touches[i].fingerId;
                         }
 
-                        RaycastHit hit2 = new RaycastHit();
-                        if (rewindbutton.collider.Raycast(ray, out hit2, 99))
+                        RaycastHit hitRewind = new RaycastHit();
+                        if (rewindbutton.collider.Raycast(ray, out hitRewind, 99))
                         {
                             rewindthis = true;
                             rewindFingerID = Input.touches[i].fingerId;
