@@ -36,6 +36,7 @@ public class StoryScript : MonoBehaviour
 		if (Input.GetKeyDown("escape"))
 		{
 			Screen.lockCursor = true;
+			TimeScript.currentLevel = nextLevel;
 			Application.LoadLevel(nextLevel);
 		}
 
