@@ -18,7 +18,9 @@ public class Game {
 		GameObject.live.Clear();
 		UnityEngine.Object.pendingDestroy.Clear();
 		PlayerPrefs.saved.Clear();
+		Application.quitRequested = false;
 		Input.NextFrame(new string[0], new Dictionary<string, float>());
+		Input.mousePosition = Vector3.zero;
 		Application.levels = Scenes.All;
 		Load(Scenes.All[0]);
 	}
