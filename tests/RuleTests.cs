@@ -92,20 +92,21 @@ public class RuleTests {
 		door.crystal.crystalID = 1;
 		Assert.Contains("button up, door 0.00", Play.Last(Play.Frames("*10")));
 		Assert.True(door.lockedScreen.renderer.enabled);
-		for (int i = 0; i < 10; i++) {
-			button.Press();
-			Play.Frames("");
-		}
+		PressForTenFrames(button);
 		Assert.True(door.doorObj.transform.localPosition.y > 2);
 		Assert.True(door.openScreen.renderer.enabled);
 		door.crystal.crystalID = 0;
 		Assert.Contains("button up, door 0.00", Play.Last(Play.Frames("*30")));
 		door.requireCrystals = false;
+		PressForTenFrames(button);
+		Assert.True(door.doorObj.transform.localPosition.y > 2);
+	}
+
+	static void PressForTenFrames (ButtonScript button) {
 		for (int i = 0; i < 10; i++) {
 			button.Press();
 			Play.Frames("");
 		}
-		Assert.True(door.doorObj.transform.localPosition.y > 2);
 	}
 
 	[Fact]
