@@ -266,11 +266,11 @@ public static class Scenes {
 				alert |= p.alertPlane.renderer.enabled;
 			}
 		}
-		return string.Format("{0}: t {1:0.00}, player {2}, crystals {3}, past selves {4}{5}{6}{7}, message \"{8}\", overlay {9}, alert {10}, button {11}, door {12:0.00}, anim {13}, camera {14:0}",
+		return string.Format("{0}: t {1:0.00}, player {2}, crystals {3}, past selves {4}{5}{6}{7}, message \"{8}\", overlay {9}, alert {10}, button {11}, door {12:0.00}, anim {13}, camera {14:0} at {15:0.0}",
 			scene, TimeScript.currentTime - TimeScript.zeroTime, ps.transform.position, ps.crystal.crystalID, pastSelves,
 			Flag(ps.paused, "paused"), Flag((bool)Field(ps, "won"), "won"), Flag((bool)Field(ps, "rewinding"), "rewinding"),
 			ps.messageText.text, Find<OverlayPlaneScript>().renderer.enabled ? "on" : "off", alert ? "on" : "off",
-			Find<ButtonScript>().pressed ? "down" : "up", Find<DoorScript>().doorObj.transform.localPosition.y, ps.animObj.animation.playing, ps.mainCam.transform.eulerAngles.y) + MenuState(", ");
+			Find<ButtonScript>().pressed ? "down" : "up", Find<DoorScript>().doorObj.transform.localPosition.y, ps.animObj.animation.playing, ps.mainCam.transform.eulerAngles.y, Vector3.Distance(ps.mainCam.transform.position, ps.transform.position)) + MenuState(", ");
 	}
 
 	// The active menu and its highlighted item, as the highlights show them.

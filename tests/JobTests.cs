@@ -95,7 +95,7 @@ public class JobTests {
 	[Fact]
 	public void PauseMenuResumesChangesOptionsAndQuitsToTheTitle () {
 		Play.Start();
-		Assert.Contains("paused, message \"\", overlay on, alert off, button up, door 0.00, anim idle, camera 0, menu PAUSEMENU, highlighted RESUMEGAME", Play.Last(Play.Frames(Play.OpenFirstLevel + "\nescape\n*3")));
+		Assert.Contains("paused, message \"\", overlay on, alert off, button up, door 0.00, anim idle, camera 0 at 5.0, menu PAUSEMENU, highlighted RESUMEGAME", Play.Last(Play.Frames(Play.OpenFirstLevel + "\nescape\n*3")));
 		Assert.DoesNotContain("paused", Play.Last(Play.Frames("return\n*2")));
 		Assert.Contains("menu PAUSEOPTIONS", Play.Last(Play.Frames("escape\n*3\ndown\n*4\ndown\n*4\nreturn\n*4")));
 		Play.Frames("down\n*4\ndown\n*4\nreturn\n*2");
@@ -142,7 +142,8 @@ public class JobTests {
 		Assert.True(Play.Player.x > 0.5f);
 		Play.Frames("player2:AXIS_LS_Y=-1,*10");
 		Assert.True(Play.Player.z > -5.5f);
-		Assert.DoesNotContain("camera 0", Play.Last(Play.Frames("AXIS_RS_X=1,*5")));
+		Assert.DoesNotContain("camera 0 ", Play.Last(Play.Frames("AXIS_RS_X=1,*5")));
+		Assert.Contains("at 4.1", Play.Last(Play.Frames("BUTTON_R2,*7")));
 	}
 
 	[Fact]

@@ -51,6 +51,19 @@ public class RuleTests {
 	}
 
 	[Fact]
+	public void FallingOffShowsTheRewindHintExceptInElevation () {
+		Play.Start();
+		Assert.Contains("message \"Rewind: Hold R1\"", Play.Last(Play.Frames(Play.OpenFirstLevel + "\ns,*50\n*60")));
+		Play.Start();
+		foreach (string level in new[] { "Story", "FirstSteps", "Echoes" })
+			PlayerPrefs.SetString(level + "_done", "true");
+		string state = Play.Last(Play.Frames("return\n*4\nreturn\n*3\ns,*50\n*60"));
+		Assert.Contains("Elevation: ", state);
+		Assert.Contains("message \"\"", state);
+		Assert.True(Play.Player.y < -10);
+	}
+
+	[Fact]
 	public void ScreenSizeStaysBetweenHalfAndFull () {
 		Play.Start();
 		Play.Frames("");
