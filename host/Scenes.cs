@@ -1,7 +1,6 @@
 // The game's scenes, built in code in place of Unity's scene files (art is blank placeholders), and
 // the line that tells what a player sees of each.
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -238,7 +237,8 @@ public static class Scenes {
 		return null;
 	}
 
-	static object Field (object obj, string name) {
+	// A script's private field, for what the player sees of it.
+	public static object Field (object obj, string name) {
 		return obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
 	}
 

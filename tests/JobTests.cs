@@ -70,7 +70,7 @@ public class JobTests {
 		Assert.Contains("rewinding", Play.Last(Play.Frames("e,*10")));
 		Assert.True(Play.Player.z < -4.5f);
 		Play.Frames("");
-		List<PlayerMoment> moments = (List<PlayerMoment>)Play.Field(Play.Get<PlayerScript>("Player"), "moments");
+		List<PlayerMoment> moments = (List<PlayerMoment>)Scenes.Field(Play.Get<PlayerScript>("Player"), "moments");
 		Assert.All(moments, m => Assert.True(m.time <= TimeScript.currentTime));
 	}
 

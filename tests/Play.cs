@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -47,8 +46,4 @@ static class Play {
 	}
 
 	public static Vector3 Player { get { return GameObject.Find("Player").transform.position; } }
-
-	public static object Field (object obj, string name) {
-		return obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
-	}
 }
