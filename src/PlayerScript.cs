@@ -680,54 +680,54 @@ public class PlayerScript : MonoBehaviour
 
 
 
-                    PlayerMoment newMoment = moments[closestMoment];
                     if (moments.Count > 0)
                     {
+                        PlayerMoment newMoment = moments[closestMoment];
                         if (closestMoment < moments.Count - 1)
                         {
                             newMoment = moments[closestMoment].Interpolate(moments[closestMoment + 1], TimeScript.currentTime);
                         }
+
+
+                        transform.position = newMoment.position;
+                        lookDir = newMoment.lookDirection;
+
+
+                        animObj.transform.LookAt(animObj.transform.position + lookDir);
+
+
+                        animObj.animation.Play(newMoment.animation);
+
+                        animObj.animation[moments[closestMoment].animation].normalizedTime = newMoment.animationTime;
+
+
+
+
+                        if (moments[closestMoment].parentObj != null)
+                        {
+                            //We have a moving platform parent
+
+                            movingPlatformObj.transform.parent = moments[closestMoment].parentObj.transform;
+                            //Our position is localized on the parent
+                            movingPlatformObj.transform.localPosition = newMoment.position;
+                            transform.position = movingPlatformObj.transform.position + Vector3.up;
+
+                            lastPlatformPos = movingPlatformObj.transform.position;
+
+                        }
+                        else
+                        {
+                            movingPlatformObj.transform.parent = null;
+                            movingPlatformObj.transform.localScale = Vector3.one;
+                            movingPlatformObj.transform.position = transform.position;
+
+
+                            lastPlatformPos = movingPlatformObj.transform.position;
+
+                        }
+
+                        movingPlatformObj.transform.LookAt(movingPlatformObj.transform.position + lookDir);
                     }
-
-
-                    transform.position = newMoment.position;
-                    lookDir = newMoment.lookDirection;
-
-
-                    animObj.transform.LookAt(animObj.transform.position + lookDir);
-
-
-                    animObj.animation.Play(newMoment.animation);
-
-                    animObj.animation[moments[closestMoment].animation].normalizedTime = newMoment.animationTime;
-
-
-
-
-                    if (moments[closestMoment].parentObj != null)
-                    {
-                        //We have a moving platform parent
-
-                        movingPlatformObj.transform.parent = moments[closestMoment].parentObj.transform;
-                        //Our position is localized on the parent
-                        movingPlatformObj.transform.localPosition = newMoment.position;
-                        transform.position = movingPlatformObj.transform.position + Vector3.up;
-
-                        lastPlatformPos = movingPlatformObj.transform.position;
-
-                    }
-                    else
-                    {
-                        movingPlatformObj.transform.parent = null;
-                        movingPlatformObj.transform.localScale = Vector3.one;
-                        movingPlatformObj.transform.position = transform.position;
-
-
-                        lastPlatformPos = movingPlatformObj.transform.position;
-
-                    }
-
-                    movingPlatformObj.transform.LookAt(movingPlatformObj.transform.position + lookDir);
 
 
 

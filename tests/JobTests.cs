@@ -65,7 +65,9 @@ public class JobTests {
 	[Fact]
 	public void RewindRunsTimeBackAndLettingGoCutsTheFuture () {
 		Play.Start();
-		Play.Frames(Play.OpenFirstLevel + "\nw,*20");
+		// Held from the level's first frame, before any moment is recorded, rewind only holds time.
+		Assert.DoesNotContain("exception", Play.Frames("return\n*4\nright\n*4\nreturn\ne,*3"));
+		Play.Frames("w,*20");
 		Assert.Equal(-4f, Play.Player.z, 1);
 		Assert.Contains("rewinding", Play.Last(Play.Frames("e,*10")));
 		Assert.True(Play.Player.z < -4.5f);

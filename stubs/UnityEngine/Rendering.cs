@@ -48,6 +48,12 @@ namespace UnityEngine {
 			get { return (Material[])shared.Clone(); }
 			set { shared = (Material[])value.Clone(); }
 		}
+
+		// Nothing is drawn, so a renderer's own copies and the shared materials are one array.
+		public Material[] sharedMaterials {
+			get { return materials; }
+			set { materials = value; }
+		}
 	}
 
 	public class Material : Object {

@@ -113,16 +113,16 @@ public class PastPlayer : MonoBehaviour {
 		}
 
 		if (curInd < moments.Length - 1){
-			Material[] mats = matObj.renderer.materials;
+			Material[] mats = matObj.renderer.sharedMaterials;
 			mats[0] = roseMat;
 			mats[1] = roseMat1;
-			matObj.renderer.materials = mats;
+			matObj.renderer.sharedMaterials = mats;
 		}
 		else{
-			Material[] mats = matObj.renderer.materials;
+			Material[] mats = matObj.renderer.sharedMaterials;
 			mats[0] = roseGhost;
 			mats[1] = roseGhost;
-			matObj.renderer.materials = mats;
+			matObj.renderer.sharedMaterials = mats;
 			animObj.animation.Play("crystalhold");
 		}
 
