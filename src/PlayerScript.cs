@@ -68,7 +68,7 @@ public class PlayerScript : MonoBehaviour
 		
 		menu_pauseSettings = GameObject.Find("Menu_PAUSESETTINGS").GetComponent<OUYAMenuSet>();
 	    menu_pause = GameObject.Find("Menu_PAUSE").GetComponent<OUYAMenuSet>();
-	    pauseCam = GameObject.Find("PauseCamera").camera as Camera;
+	    pauseCam = GameObject.Find("PauseCamera").camera;
 
 
         ScreenScaler.ScreenSizeChange(0);

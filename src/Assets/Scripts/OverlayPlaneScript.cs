@@ -7,7 +7,7 @@ public class OverlayPlaneScript : MonoBehaviour {
 	Mesh meshy;
 
 	void Start () {
-		meshy = (Mesh)GetComponent<MeshFilter>().mesh;
+		meshy = GetComponent<MeshFilter>().mesh;
 		uvs = meshy.uv;
 	}
 	

@@ -27,7 +27,7 @@ public class History : MonoBehaviour {
 	}
 
 	public List<PlayerMoment> PopPastSelf() {
-		List<PlayerMoment> moments = new List<PlayerMoment>();
+		List<PlayerMoment> moments;
 
 		PastPlayer pastPlayer = pastPlayers [ pastPlayers.Count - 1 ].GetComponent<PastPlayer> ();
 		moments = pastPlayer.GetMomentList();
