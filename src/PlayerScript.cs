@@ -150,10 +150,10 @@ public class PlayerScript : MonoBehaviour
                 spottedFrames--;
             }
 
-            bool jumping = false;
-			bool rewindthis = false;
+            bool coverEyesTouched = false;
+			bool rewindTouched = false;
 
-            int jumpFingerID = -1;
+            int coverEyesFingerID = -1;
             int rewindFingerID = -1;
 
             if (TimeScript.mobile)
@@ -177,14 +177,14 @@ public class PlayerScript : MonoBehaviour
                         RaycastHit hit = new RaycastHit();
                         if (coverEyesbutton.collider.Raycast(ray, out hit, 99))
                         {
-                            jumping = true;
-                            jumpFingerID = Input.touches[i].fingerId;
+                            coverEyesTouched = true;
+                            coverEyesFingerID = Input.touches[i].fingerId;
                         }
 
                         RaycastHit hitRewind = new RaycastHit();
                         if (rewindbutton.collider.Raycast(ray, out hitRewind, 99))
                         {
-                            rewindthis = true;
+                            rewindTouched = true;
                             rewindFingerID = Input.touches[i].fingerId;
                         }
                     }
@@ -341,7 +341,7 @@ public class PlayerScript : MonoBehaviour
             }
             else
             {
-                if (jumping)
+                if (coverEyesTouched)
                 {
                     coveredEyes = true;
                     moveDir = Vector3.zero;
@@ -354,7 +354,7 @@ public class PlayerScript : MonoBehaviour
 
 
 
-            if( (TimeScript.mobile == false && (Input.GetKey("e") || Input.GetKey("mouse 1") || SuperInputMapper.GetButton(OuyaSDK.KeyEnum.BUTTON_R1) || Input.GetButton("Rewind"))) || (TimeScript.mobile && rewindthis))
+            if( (TimeScript.mobile == false && (Input.GetKey("e") || Input.GetKey("mouse 1") || SuperInputMapper.GetButton(OuyaSDK.KeyEnum.BUTTON_R1) || Input.GetButton("Rewind"))) || (TimeScript.mobile && rewindTouched))
             {
                 rewinding = true;
             }
@@ -791,7 +791,7 @@ public class PlayerScript : MonoBehaviour
 			else
 			{
 
-                Vector3 resetCamera = Vector3.zero;
+                Vector3 currentCamDrag = Vector3.zero;
                 if (TimeScript.mobile)
                 {
                     bool resetCam = true;
@@ -807,7 +807,7 @@ public class PlayerScript : MonoBehaviour
                             if (camFingerID == -1)
                             {
 
-                                if (Input.touches[i].fingerId != joystickFingerID && Input.touches[i].fingerId != rewindFingerID && Input.touches[i].fingerId != jumpFingerID)
+                                if (Input.touches[i].fingerId != joystickFingerID && Input.touches[i].fingerId != rewindFingerID && Input.touches[i].fingerId != coverEyesFingerID)
                                 {
                                     RaycastHit hit = new RaycastHit();
                                     if (dragplane.collider.Raycast(ray, out hit, 99))
@@ -815,7 +815,7 @@ public class PlayerScript : MonoBehaviour
                                         resetCam = false;
                                         camFingerID = Input.touches[i].fingerId;
                                         camDragStart = joystick.transform.InverseTransformPoint(hit.point);
-                                        resetCamera = camDragStart;
+                                        currentCamDrag = camDragStart;
                                     }
                                 }
 
@@ -838,7 +838,7 @@ public class PlayerScript : MonoBehaviour
                                 RaycastHit hit = new RaycastHit();
                                 if (dragplane.collider.Raycast(ray, out hit, 99))
                                 {
-                                    resetCamera = joystick.transform.InverseTransformPoint(hit.point);
+                                    currentCamDrag = joystick.transform.InverseTransformPoint(hit.point);
 
                                 }
                             }
@@ -850,14 +850,14 @@ public class PlayerScript : MonoBehaviour
                     {
                         camFingerID = -1;
                         camDragStart = Vector3.zero;
-                        resetCamera = Vector3.zero;
+                        currentCamDrag = Vector3.zero;
                     }
 
-                    Vector3 offset = resetCamera - camDragStart;
+                    Vector3 offset = currentCamDrag - camDragStart;
                     offset *= 50.0f;
                     camAngle.x -= offset.y;
                     camAngle.y += offset.x;
-                    camDragStart = resetCamera;
+                    camDragStart = currentCamDrag;
 
 
 
