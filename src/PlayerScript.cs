@@ -922,12 +922,12 @@ public class PlayerScript : MonoBehaviour
 			
 			
 			//Compare with terrain
-			Ray ray2 = new Ray(transform.position, mainCam.transform.position - transform.position);
-			RaycastHit hit2 = new RaycastHit();
+			Ray rayCam = new Ray(transform.position, mainCam.transform.position - transform.position);
+			RaycastHit hitCam = new RaycastHit();
 			float dist = Vector3.Distance(mainCam.transform.position, transform.position);
-			if(Physics.SphereCast(ray2.origin, 0.2f, ray2.direction, out hit2, dist))
+			if(Physics.SphereCast(rayCam.origin, 0.2f, rayCam.direction, out hitCam, dist))
 			{
-				mainCam.transform.position = hit2.point + hit2.normal*0.2f;
+				mainCam.transform.position = hitCam.point + hitCam.normal*0.2f;
 				
 			}
 			

@@ -65,20 +65,20 @@ public class PastPlayer : MonoBehaviour {
 			}
 		}
 
-		PlayerMoment pCM = moments[curInd];
+		PlayerMoment currentMoment = moments[curInd];
 
 		if (curInd < moments.Length - 1){
-			pCM = moments[curInd].Interpolate(moments[curInd + 1], TimeScript.currentTime);
+			currentMoment = moments[curInd].Interpolate(moments[curInd + 1], TimeScript.currentTime);
 		}
 
-		transform.position = pCM.position;
-		animObj.transform.LookAt(animObj.transform.position + pCM.lookDirection);
-		animObj.animation.Play(pCM.animation);
-		animObj.animation[moments[curInd].animation].normalizedTime = pCM.animationTime;
+		transform.position = currentMoment.position;
+		animObj.transform.LookAt(animObj.transform.position + currentMoment.lookDirection);
+		animObj.animation.Play(currentMoment.animation);
+		animObj.animation[moments[curInd].animation].normalizedTime = currentMoment.animationTime;
 
 		if (moments[curInd].parentObj != null){
 			movingPlatformObj.transform.parent = moments[curInd].parentObj.transform;
-			movingPlatformObj.transform.localPosition = pCM.position;
+			movingPlatformObj.transform.localPosition = currentMoment.position;
 			transform.position = movingPlatformObj.transform.position + Vector3.up;
 		}
 		else{
@@ -90,11 +90,11 @@ public class PastPlayer : MonoBehaviour {
 
 		if (curInd < moments.Length - 1){
 			if (Vector3.Distance(transform.position, presentPlayer.transform.position) < 4 && !moments[curInd].coveredEyes){
-				Vector3 distDir = moments[curInd].lookDirection;
+				Vector3 lookDir = moments[curInd].lookDirection;
 				Vector3 dirToPlayer = presentPlayer.transform.position - transform.position;
 				dirToPlayer.Normalize();
 				
-				if (Vector3.Dot(distDir, dirToPlayer) > 0.5f){
+				if (Vector3.Dot(lookDir, dirToPlayer) > 0.5f){
 					Ray ray = new Ray(transform.position + Vector3.up * 0.6f, presentPlayer.transform.position + Vector3.up * 0.6f - (transform.position + Vector3.up * 0.6f));
 					RaycastHit hit = new RaycastHit();
 					float d = Vector3.Distance(presentPlayer.transform.position + Vector3.up * 0.6f, transform.position + Vector3.up * 0.6f);
@@ -139,12 +139,12 @@ public class PastPlayer : MonoBehaviour {
 			alertPlane.renderer.enabled = false;
 		}
 
-		Ray rp = new Ray(transform.position, -Vector3.up);
-		RaycastHit hitp = new RaycastHit();
+		Ray rayButton = new Ray(transform.position, -Vector3.up);
+		RaycastHit hitButton = new RaycastHit();
 		int layerMask = 1 << 8;
 		
-		if (Physics.Raycast(rp, out hitp, 1.2f, layerMask)){
-			hitp.transform.parent.GetComponent<ButtonScript>().Press();
+		if (Physics.Raycast(rayButton, out hitButton, 1.2f, layerMask)){
+			hitButton.transform.parent.GetComponent<ButtonScript>().Press();
 		}
 	}
 }
