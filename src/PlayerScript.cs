@@ -379,7 +379,7 @@ public class PlayerScript : MonoBehaviour
                 }
             }
 
-            if (transform.position.y < -10 && TimeScript.currentLevel != "Elevation" && TimeScript.currentLevel != "Elevation" && TimeScript.currentLevel != "LockStep")
+            if (transform.position.y < -10 && TimeScript.currentLevel != "Elevation" && TimeScript.currentLevel != "LockStep")
             {
                 if (!TimeScript.mobile)
                 {
